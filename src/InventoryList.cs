@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic ;
+
+public class InventoryList : MonoBehaviour 
+{
+	public List<GameObject> ListOfAllEquipableItems ; // All Equipable Items
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using DG.Tweening;
+using UnityEngine.UI;
+
+public class colorTween : MonoBehaviour {
+	private UnityEngine.UI.Image StoredImage;
+	public float time = 0.5f;
+	public Vector4 colorChangeTo;
+	[HideInInspector]
+	public Color StartColor;
+	public bool activeOnStart = true;
+	
+	// Use this for initialization
+	void Start () {
+		
+		if (activeOnStart){ 
+			transform.GetComponent<Image>().color = StoredImage.color;
+
+			StoredImage = transform.GetComponent<Image>();
+		}
+	}
+	
+	public void StopPulse(){
+		DOTween.Kill(StoredImage.color);
+	}
+	
+	public void StartPulse(){
+		DOTween.Kill(StoredImage.color);
+		StoredImage = transform.GetComponent<Image>();
+	}
+	
+	/// <summary>
+	/// Each enable fetches the Image again through StartPulse, so StoredImage is set even when
+	/// activeOnStart is false.
+	/// </summary>
+	void OnEnable(){
+		StartPulse();
+	}
+	
+	void OnDisable(){
+		StopPulse();
+	}
+}
