@@ -8,7 +8,7 @@ public class DisableSpawner : MonoBehaviour {
 
     void ActiveEnemySpawner(bool eneble)
     {
-        EnemySpawner[] objects = (EnemySpawner[])FindObjectsOfType(typeof(EnemySpawner));
+        EnemySpawnerManager[] objects = (EnemySpawnerManager[])FindObjectsOfType(typeof(EnemySpawnerManager));
         for(int i = 0; i < objects.Length; i++)
         {
             objects[i].gameObject.SetActive(eneble);

@@ -30,6 +30,15 @@ public class GameSettings : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		if(PlayerPrefsElite.VerifyInt("CHARACTER_CurrentSlot"))
+		{
+			_CurrentCharacterSlot = PlayerPrefs.GetInt("CHARACTER_CurrentSlot",1);
+		}
+		else
+		{
+			PlayerPrefsElite.SetInt("CHARACTER_CurrentSlot",1);
+			_CurrentCharacterSlot = 1;
+		}
 		_TotalKilledOnNormal = PlayerPrefs.GetInt("CHARACTER" + CurrentCharacterSlot.ToString() + "_TotalKilledOnNormal",0);
 		_TotalKilledOnHard = PlayerPrefs.GetInt("CHARACTER" + CurrentCharacterSlot.ToString() + "_TotalKilledOnHard",0);
 		_TotalKilledOnVeryHard = PlayerPrefs.GetInt("CHARACTER" + CurrentCharacterSlot.ToString() + "_TotalKilledOnVeryHard",0);
@@ -90,15 +99,6 @@ public class GameSettings : MonoBehaviour
 		{
 			PlayerPrefsElite.SetInt("STAGE_Difficulty",0);
 			_Difficulty = 0;
-		}
-		if(PlayerPrefsElite.VerifyInt("CHARACTER_CurrentSlot"))
-		{
-			_CurrentCharacterSlot = PlayerPrefs.GetInt("CHARACTER_CurrentSlot",1);
-		}
-		else
-		{
-			PlayerPrefsElite.SetInt("CHARACTER_CurrentSlot",1);
-			_CurrentCharacterSlot = 1;
 		}
 		_CurrentDifficultyUnlocked = PlayerPrefs.GetInt("CHARACTER" + _CurrentCharacterSlot.ToString() + "_DifficultyUnlocked",0);
 		// Integer division truncates toward zero, so levels 0 to 8 give 0, levels 9 to 13 give 1

@@ -11,6 +11,7 @@ public class GoldPickup : MonoBehaviour
         if (other.gameObject.GetComponent<PlayerManager>())
         {
             NotificationManager.instance.AddNotification(NotificationManager.NotificationType.AddGold, Gold + " Gold!", other.gameObject.transform, Color.yellow, 3);
+            other.gameObject.GetComponent<InventorySystem>().AddGold(Gold);
             if (SoundPickup)
             {
                 // PlayClipAtPoint keeps the sound playing after this object is destroyed.

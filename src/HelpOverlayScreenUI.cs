@@ -14,7 +14,7 @@ public class HelpOverlayScreenUI : MonoBehaviour
     void Start()
     {
         // Opens help image 3 automatically only for scene index 4 on Hard difficulty.
-        if(Application.loadedLevel == 4 && GameSettings._Difficulty == GameSettings.Difficulty.Hard)
+        if(Application.loadedLevel == 4 && GameSettings._Difficulty == 1)
         {
             ToggleHelpScreen(3);
         }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Field type of PlayerCharacterUI.updateUI only; it has no behaviour of its own.
+/// </summary>
+public class UpdateUI : MonoBehaviour
+{
+}
