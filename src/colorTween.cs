@@ -14,9 +14,9 @@ public class colorTween : MonoBehaviour {
 	void Start () {
 		
 		if (activeOnStart){ 
-			transform.GetComponent<Image>().color = StoredImage.color;
-
 			StoredImage = transform.GetComponent<Image>();
+
+			transform.GetComponent<Image>().color = StoredImage.color;
 		}
 	}
 	
@@ -25,8 +25,8 @@ public class colorTween : MonoBehaviour {
 	}
 	
 	public void StartPulse(){
-		DOTween.Kill(StoredImage.color);
 		StoredImage = transform.GetComponent<Image>();
+		DOTween.Kill(StoredImage.color);
 	}
 	
 	/// <summary>

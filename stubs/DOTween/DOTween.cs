@@ -120,7 +120,9 @@ namespace DG.Tweening
 		internal static void Tick()
 		{
 			foreach (var t in tweens.ToArray())
-				if (!t.dead) t.Tick(t.time == TimeSource.Unscaled ? Time.unscaledDeltaTime : Time.deltaTime);
+				if (!t.dead)
+					try { t.Tick(t.time == TimeSource.Unscaled ? Time.unscaledDeltaTime : Time.deltaTime); }
+					catch (Exception e) { t.dead = true; Debug.LogWarning("DOTween: tween killed, its target threw: " + e.Message); }
 			tweens.RemoveAll(t => t.dead);
 		}
 

@@ -140,7 +140,7 @@ namespace UnityEngine
             c.Shape(out var a1, out var b1, out var r1, out var box1);
             if (box1 && box2)
                 return Gap(a1.x, b1.x, a2.x, b2.x) == 0 && Gap(a1.y, b1.y, a2.y, b2.y) == 0 && Gap(a1.z, b1.z, a2.z, b2.z) == 0;
-            if (box1) { (a1, b1, r1, a2, b2, r2) = (a2, b2, r2, a1, b1, r1); }
+            if (box1) { (a1, b1, r1, a2, b2, r2) = (a2, b2, r2, a1, b1, r1); box2 = true; }
             if (box2)
             {
                 float dx = Gap(a1.x, a1.x, a2.x, b2.x), dy = Gap(Math.Min(a1.y, b1.y), Math.Max(a1.y, b1.y), a2.y, b2.y), dz = Gap(a1.z, a1.z, a2.z, b2.z);
