@@ -145,7 +145,7 @@ public static partial class ExampleGame
 	{
 		Fill.Obj("GameSettings").AddComponent<GameSettings>();
 		var si = Fill.Obj("StageInformation").AddComponent<StageInformation>();
-		si.LevelNames = Enumerable.Range(2, 17).Select(l => l == 2 ? "Town of Valmere" : l == 3 ? "Home" : "Stage " + l).ToArray();
+		si.LevelNames = Enumerable.Range(2, 17).Select(l => l == 2 ? "Town Square" : l == 3 ? "Home" : "Stage " + l).ToArray();
 		si.LevelDescriptions = si.LevelNames.Select(n => n + ": clear it of goblins.").ToArray();
 		si.InteriorNames = new[] { "Old Cellar", "The Smithy", "Your House" };
 		Fill.Obj("EnemyCounter").AddComponent<EnemyCounter>();

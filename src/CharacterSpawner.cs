@@ -22,8 +22,9 @@ public class CharacterSpawner : MonoBehaviour
     {
         get
         {
-            // Lazily caches the first CharacterSpawner found in the scene.
-            return characterSpanwer ?? (characterSpanwer = GameObject.FindObjectOfType<CharacterSpawner>());
+            // Lazily caches the CharacterSpawner found in the scene; a destroyed one (an earlier scene's) is looked up again.
+            if (!characterSpanwer) characterSpanwer = GameObject.FindObjectOfType<CharacterSpawner>();
+            return characterSpanwer;
         }
     }
 
