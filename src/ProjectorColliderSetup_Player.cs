@@ -4,6 +4,7 @@ using System.Collections;
 /// <summary>
 /// The hero's rectangular damage area, 2*OrthoS*AR wide by 2*OrthoS deep: it grows in, can slide
 /// forward during the cast, records the enemies inside it, and damages them when it is destroyed.
+/// The enemy's area (ProjectorColliderSetup) is the same with the other side as targets.
 /// </summary>
 public class ProjectorColliderSetup_Player : MonoBehaviour
 {
@@ -22,7 +23,12 @@ public class ProjectorColliderSetup_Player : MonoBehaviour
     bool isMovingForward;
     Vector3 forwardPosition;
 
-    ArrayList ListOfEnemiesHit = new ArrayList();
+    ArrayList ListOfTargetsHit = new ArrayList();
+
+    protected virtual string TargetTag { get { return "Enemy"; } }
+
+    protected virtual CharacterAttack DamageDealer() { return CreatorOfAreaDamage.GetComponent<CharacterAttack>(); }
+
     void Start()
     {
         BoxCollider boxCollider = GetComponent<BoxCollider>();
@@ -49,9 +55,9 @@ public class ProjectorColliderSetup_Player : MonoBehaviour
 
     void Update()
     {
-        // Death or a stun of the caster cancels the area, and OnDestroy then skips damage if the
-        // caster is stunned.
-        if (CreatorOfAreaDamage.GetComponent<CharacterSystem>().IsDead || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
+        // Death, removal or a stun of the caster cancels the area, and OnDestroy then skips damage if
+        // the caster is stunned or gone.
+        if (CreatorOfAreaDamage == null || CreatorOfAreaDamage.GetComponent<CharacterSystem>().IsDead || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
         {
             Destroy(gameObject);
         }
@@ -69,37 +75,37 @@ public class ProjectorColliderSetup_Player : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        // Each enemy is recorded once, so duplicates are never damaged twice.
-        if (col.tag == "Enemy" && !ListOfEnemiesHit.Contains(col.gameObject))
-            ListOfEnemiesHit.Add(col.gameObject);
+        // Each target is recorded once, so duplicates are never damaged twice.
+        if (col.tag == TargetTag && !ListOfTargetsHit.Contains(col.gameObject))
+            ListOfTargetsHit.Add(col.gameObject);
     }
 
     void OnTriggerStay(Collider col)
     {
-        if (col.tag == "Enemy" && !ListOfEnemiesHit.Contains(col.gameObject))
-            ListOfEnemiesHit.Add(col.gameObject);
+        if (col.tag == TargetTag && !ListOfTargetsHit.Contains(col.gameObject))
+            ListOfTargetsHit.Add(col.gameObject);
     }
 
     /// <summary>
-    /// An enemy that leaves before the end takes no damage.
+    /// A target that leaves before the end takes no damage.
     /// </summary>
     void OnTriggerExit(Collider col)
     {
-        if (col.tag == "Enemy")
-            ListOfEnemiesHit.Remove(col.gameObject);
+        if (col.tag == TargetTag)
+            ListOfTargetsHit.Remove(col.gameObject);
     }
 
     /// <summary>
-    /// The damage lands only here, once, on every enemy still inside the area.
+    /// The damage lands only here, once, on every target still inside the area.
     /// </summary>
     void OnDestroy()
     {
-        if (CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
+        if (CreatorOfAreaDamage == null || DamageDealer() == null || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
             return;
 
         if (hasDebuff)
-            CreatorOfAreaDamage.GetComponent<CharacterAttack>().DoDamageArea(ListOfEnemiesHit, Damage, debuffInformation);
+            DamageDealer().DoDamageArea(ListOfTargetsHit, Damage, debuffInformation);
         else
-            CreatorOfAreaDamage.GetComponent<CharacterAttack>().DoDamageArea(ListOfEnemiesHit, Damage);
+            DamageDealer().DoDamageArea(ListOfTargetsHit, Damage);
     }
 }
