@@ -28,7 +28,6 @@ namespace UnityEngine
         static int pendingLevel = -1;
         static AsyncOperation pendingAsync;
         static double clock, unscaledClock;
-        internal static float levelStart;
         const float Eps = 1e-4f;
 
         // ---- host API ----
@@ -45,7 +44,7 @@ namespace UnityEngine
                 pendingLevel = -1; pendingAsync = null;
                 Physics.ignored.Clear(); Physics.touching.Clear();
                 PlayerPrefs.Clear();
-                clock = unscaledClock = 0; levelStart = 0;
+                clock = unscaledClock = 0;
                 Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
                 Input.buttons.Clear(); Input.axes.Clear(); Input.mousePosition = Vector3.zero;
                 InternetReachable = false;
@@ -67,9 +66,7 @@ namespace UnityEngine
 
         public static void SetAxis(string name, float value) { Input.axes[name] = value; }
         public static void PressButton(string name) { Input.Get(name).queued = true; }
-        public static void SetButton(string name, bool held) { Input.Get(name).held = held; }
         public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
-        public static void SetMouseButton(int button, bool held) { SetButton("mouse" + button, held); }
         public static void PressMouseButton(int button) { PressButton("mouse" + button); }
 
         public static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed && !g.IsAsset).ToArray(); }
@@ -161,7 +158,6 @@ namespace UnityEngine
                 foreach (var g in objects.ToArray())
                     if (!g.destroyed && g.tr.par == null && !g.IsAsset && !g.keepOnLoad) DestroyNow(g);
                 Application.loadedLevel = index;
-                levelStart = Time.time;
                 if (scenes.TryGetValue(index, out var build))
                 {
                     building++;

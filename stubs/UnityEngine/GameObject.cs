@@ -13,7 +13,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -28,12 +27,9 @@ namespace UnityEngine
         public Transform transform { get { return tr; } }
         public GameObject gameObject { get { return this; } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public bool activeSelf { get { return self; } }
         public bool activeInHierarchy { get { return self && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); } }
         internal bool IsAsset { get { return tr.root.gameObject.assetRoot; } }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {
@@ -81,15 +77,9 @@ namespace UnityEngine
             res.AddRange(g.components.OfType<T>());
             foreach (var ch in g.tr.children) Collect(ch.gameObject, res, all);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = tr; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
-        }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool any = false;
@@ -104,25 +94,9 @@ namespace UnityEngine
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (var ch in tr.children.ToArray()) ch.gameObject.BroadcastMessage(methodName, value, options);
-        }
 
         static IEnumerable<GameObject> Active() { return EngineHost.SceneObjects().Where(g => g.activeInHierarchy); }
-        public static GameObject Find(string name)
-        {
-            if (name.Contains("/"))
-            {
-                var parts = name.Trim('/').Split(new[] { '/' }, 2);
-                foreach (var g in Active()) if (g.name == parts[0] && g.tr.parent == null) { var t = g.tr.Find(parts[1]); if (t) return t.gameObject; }
-                return null;
-            }
-            return Active().FirstOrDefault(g => g.name == name);
-        }
         public static GameObject FindWithTag(string tag) { return Active().FirstOrDefault(g => g.tag == tag); }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Active().Where(g => g.tag == tag).ToArray(); }
 
         public static GameObject CreatePrimitive(PrimitiveType type)
@@ -136,5 +110,5 @@ namespace UnityEngine
         }
     }
 
-    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
+    public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Plane = 4, Quad = 5 }
 }

@@ -24,14 +24,11 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Object u ? this == u : o == null && !this; }
         public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-        public int GetInstanceID() { return GetHashCode(); }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { EngineHost.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -39,7 +36,6 @@ namespace UnityEngine
         }
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
         public static Object[] FindObjectsOfType(Type type)
         {
             var res = new List<Object>();
@@ -64,16 +60,10 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
         public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return go.GetComponent(t); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
         internal virtual bool IsOn { get { return true; } }
     }
 
@@ -90,7 +80,6 @@ namespace UnityEngine
                 if (go != null && !destroyed) EngineHost.EnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return on && go.activeInHierarchy; } }
         internal override bool IsOn { get { return on; } }
     }
 
@@ -102,10 +91,6 @@ namespace UnityEngine
             var r = Messages.Call(this, methodName, value == null ? null : new[] { value }) as IEnumerator;
             return r == null ? null : StartCoroutine(r);
         }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.routines.RemoveAll(c => c.owner == this && c.stack.Count > 0 && c.stack.Last() == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineHost.routines.Remove(routine); }
-        public void StopCoroutine(string methodName) { EngineHost.routines.RemoveAll(c => c.owner == this && c.method == methodName); }
-        public void StopAllCoroutines() { EngineHost.routines.RemoveAll(c => c.owner == this); }
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
@@ -114,13 +99,10 @@ namespace UnityEngine
         public void CancelInvoke() { EngineHost.invokes.RemoveAll(p => p.owner == this); }
         public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
         public bool IsInvoking() { return EngineHost.invokes.Any(p => p.owner == this); }
-        public bool IsInvoking(string methodName) { return EngineHost.invokes.Any(p => p.owner == this && p.method == methodName); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -139,21 +121,19 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
         public Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
     public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
     public class PropertyAttribute : Attribute { }
     public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
 
     static class Messages
     {

@@ -5,8 +5,8 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum ForceMode { Force = 0, Impulse = 1 }
+    [Flags] public enum CollisionFlags { Below = 4 }
 
     public class Collider : Component
     {
@@ -64,7 +64,6 @@ namespace UnityEngine
     {
         public float radius = 0.5f, height = 2f;
         public Vector3 velocity { get; private set; }
-        public bool isGrounded { get { return true; } }
         internal override void Shape(out Vector3 a, out Vector3 b, out float r, out bool box) { CapsuleCollider.Capsule(this, radius, height, out a, out b, out r); box = false; }
         public CollisionFlags Move(Vector3 motion)
         {
@@ -72,42 +71,18 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             return CollisionFlags.Below;
         }
-        public bool SimpleMove(Vector3 speed) { Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime); return true; }
     }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
         public float mass = 1f;
-        public bool isKinematic, useGravity = true;
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse ? force / mass : force * Time.fixedDeltaTime / mass; }
         public void AddTorque(Vector3 torque) { angularVelocity += torque * Time.fixedDeltaTime / mass; }
-        public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity += mode == ForceMode.Impulse ? torque / mass : torque * Time.fixedDeltaTime / mass; }
     }
 
-    public class NavMeshAgent : Behaviour
-    {
-        public float speed = 3.5f, stoppingDistance, angularSpeed = 120f;
-        public bool updateRotation = true, isStopped;
-        public Vector3 destination { get; set; }
-        bool path;
-        public bool hasPath { get { return path; } }
-        public float remainingDistance { get { return path ? Vector3.Distance(transform.position, destination) : 0f; } }
-        public bool SetDestination(Vector3 target) { destination = target; path = true; isStopped = false; return true; }
-        public void Stop() { isStopped = true; }
-        public void Resume() { isStopped = false; }
-        public void ResetPath() { path = false; }
-        void Update()
-        {
-            if (!path || isStopped) return;
-            var d = destination - transform.position;
-            d.y = 0;
-            if (d.magnitude <= stoppingDistance) return;
-            transform.position = Vector3.MoveTowards(transform.position, new Vector3(destination.x, transform.position.y, destination.z), speed * Time.deltaTime);
-            if (updateRotation && d.sqrMagnitude > 0) transform.rotation = Quaternion.LookRotation(d);
-        }
-    }
+    public class NavMeshAgent : Behaviour { }
 
     public static class Physics
     {
@@ -119,18 +94,12 @@ namespace UnityEngine
         {
             if (ignore) ignored.Add(Key(layer1, layer2)); else ignored.Remove(Key(layer1, layer2));
         }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored.Contains(Key(layer1, layer2)); }
 
         static IEnumerable<Collider> Live()
         {
             foreach (var g in EngineHost.SceneObjects())
                 if (g.activeInHierarchy)
                     foreach (var c in g.components) if (c is Collider col && col.enabled && !col.destroyed) yield return col;
-        }
-
-        public static Collider[] OverlapSphere(Vector3 position, float radius)
-        {
-            return Live().Where(c => Overlap(c, position, position, radius, false)).ToArray();
         }
 
         static float Gap(float lo1, float hi1, float lo2, float hi2) { return Math.Max(0, Math.Max(lo1 - hi2, lo2 - hi1)); }

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -34,8 +34,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - EngineHost.levelStart; } }
         public static int frameCount { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         static float scale = 1f;
@@ -65,11 +63,8 @@ namespace UnityEngine
         }
         public static Vector3 mousePosition { get; internal set; }
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out var v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0 ? 1 : v < 0 ? -1 : 0; }
-        public static bool GetButton(string buttonName) { return Get(buttonName).cur; }
         public static bool GetButtonDown(string buttonName) { return Get(buttonName).down; }
         public static bool GetButtonUp(string buttonName) { return Get(buttonName).up; }
-        public static bool GetMouseButton(int button) { return GetButton("mouse" + button); }
         public static bool GetMouseButtonDown(int button) { return GetButtonDown("mouse" + button); }
         public static bool GetMouseButtonUp(int button) { return GetButtonUp("mouse" + button); }
     }
@@ -83,13 +78,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { EngineHost.Print(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { EngineHost.Print("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { EngineHost.Print("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { EngineHost.Print("Exception: " + e.GetType().Name + ": " + e.Message); }
     }
 
     public static class PlayerPrefs
@@ -129,18 +119,13 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static bool HasKey(string key) { return Data.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Data.Remove(key)) Write(); }
         public static void DeleteAll() { Data.Clear(); Write(); }
-        public static void Save() { Write(); }
         internal static IEnumerable<KeyValuePair<string, object>> All() { return Data; }
     }
 
     public static class Resources
     {
         public static Object Load(string path) { return EngineHost.resources.TryGetValue(path, out var o) && o ? o : null; }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-        public static Object Load(string path, Type systemTypeInstance) { var o = Load(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
     }
 
     public class GUI

@@ -5,7 +5,6 @@ namespace UnityEngine.EventSystems
 {
     [RequireComponent(typeof(RectTransform))]
     public class UIBehaviour : MonoBehaviour { }
-    public class EventSystem : UIBehaviour { }
 }
 
 namespace UnityEngine.UI
@@ -13,16 +12,15 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
     }
     public abstract class MaskableGraphic : Graphic { }
-    public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
+    public class Text : MaskableGraphic { public string text = ""; }
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
+    public class RawImage : MaskableGraphic { }
 
     public class Selectable : UIBehaviour { public bool interactable = true; }
     public class Button : Selectable { }
@@ -47,8 +45,5 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         public float elasticity = 0.1f;
-        public RectTransform content;
-        public bool horizontal = true, vertical = true;
-        public Vector2 normalizedPosition;
     }
 }
