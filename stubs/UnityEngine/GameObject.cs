@@ -43,8 +43,7 @@ namespace UnityEngine
         public Component AddComponent(Type t)
         {
             foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var need in new[] { rc.m_Type0, rc.m_Type1 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             if (t == typeof(RectTransform) || t == typeof(Transform))
             {
                 if (t == typeof(RectTransform) && !(tr is RectTransform)) tr.ReplaceWithRect();
@@ -78,9 +77,8 @@ namespace UnityEngine
             foreach (var ch in g.tr.children) Collect(ch.gameObject, res, all);
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
+        public void SendMessage(string methodName, object value)
         {
             bool any = false;
             var args = value == null ? null : new[] { value };
@@ -91,7 +89,7 @@ namespace UnityEngine
                         any = true;
                         Messages.Call(c, methodName, args);
                     }
-            if (!any && options == SendMessageOptions.RequireReceiver)
+            if (!any)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 

@@ -121,12 +121,11 @@ namespace UnityEngine
         public bool allowSceneActivation { get; set; } = true;
     }
 
-    public enum SendMessageOptions { RequireReceiver }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
     }
     public sealed class HideInInspector : Attribute { }

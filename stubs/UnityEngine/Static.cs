@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal class Button { public bool held, queued, cur, prev, down, up; }
+        internal class Button { public bool queued, cur, prev, down, up; }
         internal static readonly Dictionary<string, Button> buttons = new Dictionary<string, Button>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static Button Get(string name)
@@ -54,7 +54,7 @@ namespace UnityEngine
         {
             foreach (var b in buttons.Values)
             {
-                b.cur = b.held || b.queued;
+                b.cur = b.queued;
                 b.down = b.cur && (!b.prev || b.queued);
                 b.up = !b.cur && b.prev;
                 b.prev = b.cur;
