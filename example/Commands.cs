@@ -15,6 +15,18 @@ public static class Commands
 	/// <summary>Seconds of frames run after a tap, a key or an event, so its tweens and short delays play out.</summary>
 	public const float Settle = 0.5f;
 	const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+	const BindingFlags Tappable = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
+	/// <summary>What only a paid purchase or the game's own code reaches: the grants and the purse.</summary>
+	static readonly HashSet<string> Refused = new HashSet<string>
+	{
+		"InAppPurchases.UnlockProducts", "IAPUI.PurchaseCompleteGems", "MainMenuTalvorix.PurchesedSlot", "CharacterUI.UnlockABag",
+		"TownUI.RemovedAds", "TownUI.BoughtEXPBoosterPack", "TownUI.BoughtEXPBoosterPackFirstTime",
+		"InventorySystem.AddGold", "InventorySystem.AddGems", "InventorySystem.RemoveGold", "InventorySystem.RemoveGems",
+	};
+	/// <summary>The billing listener and the billing stand-in: none of their members is a player's tap.</summary>
+	static readonly HashSet<string> RefusedTypes = new HashSet<string> { "PlayServicesBillingEventListener_HC", "GoogleIAB", "GoogleIABManager" };
+	/// <summary>The main menu's taps on a save slot, refused while that slot's purchase cover is up.</summary>
+	static readonly HashSet<string> SlotTaps = new HashSet<string> { "CharacterSelected", "RenameButtonPress", "CharacterDelete" };
 	static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 	static Dictionary<Component, string> shown = new Dictionary<Component, string>();
 	static int printed;
@@ -36,11 +48,22 @@ public static class Commands
 					EngineHost.SetAxis("Horizontal", float.Parse(p[1], Inv));
 					EngineHost.SetAxis("Vertical", float.Parse(p[2], Inv));
 					return Run(Settle);
+				case "swipe":
+					// Pointer down at the first x, up at the second on the next frame, halfway up the screen.
+					Need(p, 3, "swipe <from x> <to x>");
+					EngineHost.SetMousePosition(new Vector3(float.Parse(p[1], Inv), Screen.height / 2, 0));
+					EngineHost.PressMouseButton(0);
+					EngineHost.Step();
+					EngineHost.SetMousePosition(new Vector3(float.Parse(p[2], Inv), Screen.height / 2, 0));
+					return Run(Settle);
 				case "call": Need(p, 3, "call <object> <Component>.<Method> [arg]"); return Call(p);
 				case "set": Need(p, 4, "set <object> <Component>.<member> <value>"); return SetMember(p);
 				case "event":
 					Need(p, 3, "event <object> <method> [arg]");
 					GameObject g = Find(p[1]);
+					if (g.GetComponents<Component>().Any(c => IsRefused(c.GetType(), p[2]))) return Refusal;
+					string covered = g.GetComponents<MainMenuTalvorix>().Select(m => Covered(m, p[2], p.Length > 3 ? p[3] : null)).FirstOrDefault(x => x != null);
+					if (covered != null) return covered;
 					if (p.Length > 3) g.SendMessage(p[2], int.TryParse(p[3], out int n) ? n : (object)p[3]); else g.SendMessage(p[2]);
 					return Run(Settle);
 				case "show": Need(p, 2, "show <object>"); return Show(Find(p[1]), 0);
@@ -53,7 +76,7 @@ public static class Commands
 					return string.Concat(kv.Keys.Where(k => !k.EndsWith(".sig")).OrderBy(k => k, StringComparer.Ordinal)
 						.Select(k => k + " = " + System.Convert.ToString(kv[k], Inv) + (kv.ContainsKey(k + ".sig") ? " (signed)" : "") + "\n"));
 				case "quit": return "bye\n";
-				default: return "unknown command: " + p[0] + " (wait, call, set, press, axis, event, show, scene, prefs, quit)\n";
+				default: return "unknown command: " + p[0] + " (wait, call, set, press, axis, swipe, event, show, scene, prefs, quit)\n";
 			}
 		}
 		catch (Exception e)
@@ -61,6 +84,21 @@ public static class Commands
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			return "error: " + e.Message + "\n" + Run(0);
 		}
+	}
+
+	const string Refusal = "refused: only a paid purchase or the game itself grants this\n";
+
+	static bool IsRefused(Type type, string member)
+	{
+		return Chain(type).Any(t => Refused.Contains(t.Name + "." + member) || RefusedTypes.Contains(t.Name) && t.GetMembers(All).Any(m => m.Name == member));
+	}
+
+	/// <summary>The refusal of a tap on menu slot n (1 or 2) while its purchase cover PurchaseSlots[n-1] is up, else null.</summary>
+	static string Covered(MainMenuTalvorix menu, string method, string arg)
+	{
+		if (!SlotTaps.Contains(method) || !int.TryParse(arg, out int n) || n < 1 || n > 2) return null;
+		GameObject cover = menu.PurchaseSlots[n - 1];
+		return cover != null && cover.activeSelf ? "refused: slot " + n + " is covered until it is bought\n" : null;
 	}
 
 	static void Need(string[] p, int n, string usage) { if (p.Length < n) throw new Exception("usage: " + usage); }
@@ -92,10 +130,14 @@ public static class Commands
 	{
 		string[] cm = p[2].Split('.');
 		if (cm.Length != 2) throw new Exception("write the method as <Component>.<Method>");
+		if (RefusedTypes.Contains(cm[0])) return Refusal;
 		object target = Target(p[1], cm[0], out Type type);
+		if (IsRefused(type, cm[1])) return Refusal;
+		if (target is MainMenuTalvorix menu && Covered(menu, cm[1], p.Length > 3 ? p[3] : null) is string covered) return covered;
 		int argc = p.Length > 3 ? 1 : 0;
-		MethodInfo m = Chain(type).SelectMany(t => t.GetMethods(All)).FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == argc)
-			?? throw new Exception(cm[0] + " has no method " + cm[1] + " with " + argc + " argument" + (argc == 1 ? "" : "s"));
+		// A button's event reaches public methods only, and no property or event accessor.
+		MethodInfo m = Chain(type).SelectMany(t => t.GetMethods(Tappable)).FirstOrDefault(x => x.Name == cm[1] && !x.IsSpecialName && x.GetParameters().Length == argc)
+			?? throw new Exception(cm[0] + " has no public method " + cm[1] + " with " + argc + " argument" + (argc == 1 ? "" : "s"));
 		if (target == null && !m.IsStatic) throw new Exception("no object named " + p[1]);
 		object r = m.Invoke(m.IsStatic ? null : target, argc == 0 ? null : new[] { Convert(p[3], m.GetParameters()[0].ParameterType) });
 		if (r is IEnumerator e && target is MonoBehaviour mb) { mb.StartCoroutine(e); r = null; }
@@ -107,13 +149,14 @@ public static class Commands
 		string[] cm = p[2].Split('.');
 		if (cm.Length != 2) throw new Exception("write the member as <Component>.<member>");
 		object target = Target(p[1], cm[0], out Type type);
-		FieldInfo f = Chain(type).Select(t => t.GetField(cm[1], All)).FirstOrDefault(x => x != null);
-		if (target == null && (f == null || !f.IsStatic)) throw new Exception("no object named " + p[1]);
+		// A player changes only what a UI control holds: a toggle, a slider, an input field.
+		if (!(target is Selectable)) return "refused: set reaches only the values of UI controls (toggle, slider, input field)\n";
+		FieldInfo f = Chain(type).Select(t => t.GetField(cm[1], Tappable & ~BindingFlags.Static)).FirstOrDefault(x => x != null);
 		if (f != null) f.SetValue(target, Convert(p[3], f.FieldType));
 		else
 		{
-			PropertyInfo pr = Chain(type).Select(t => t.GetProperty(cm[1], All)).FirstOrDefault(x => x != null && x.CanWrite)
-				?? throw new Exception(cm[0] + " has no member " + cm[1]);
+			PropertyInfo pr = Chain(type).Select(t => t.GetProperty(cm[1], Tappable & ~BindingFlags.Static)).FirstOrDefault(x => x != null && x.GetSetMethod() != null)
+				?? throw new Exception(cm[0] + " has no public member " + cm[1]);
 			pr.SetValue(target, Convert(p[3], pr.PropertyType));
 		}
 		return Run(Settle);

@@ -249,7 +249,7 @@ public static partial class ExampleGame
 			Fill.Label(btn.GetComponent<Button>(), b == "ShopSign" ? "Equipment Shop" : "Potion Shop");
 		}
 		world.AddComponent<rotatetween>();
-		Fill.Add<Image>("SignGlow", sign.hintObject.transform).gameObject.AddComponent<colorTween>();
+		Fill.Add<Image>("SignGlow", sign.hintObject.transform).gameObject.AddComponent<colorTween>().colorChangeTo = new Vector4(1, 0.85f, 0.3f, 1);
 		var cam = Fill.Obj("MiniMapCamera", null, false, 0, 30, 0);
 		cam.AddComponent<Camera>().orthographic = true;
 		cam.AddComponent<MiniMapScaler>().MiniMapCamera = cam.GetComponent<Camera>();

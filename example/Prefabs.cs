@@ -78,6 +78,8 @@ public static partial class ExampleGame
 		Enemy = EnemyPrefab("Goblin", "Goblin", CharacterStats.EnemyPrefix.None, 2, false, false);
 		PrefixEnemy = EnemyPrefab("StrongGoblin", "Goblin", CharacterStats.EnemyPrefix.Strong, 3, false, true);
 		UniqueEnemy = EnemyPrefab("GoblinShaman", "Goblin Shaman", CharacterStats.EnemyPrefix.None, 4, true, false);
+		// Nimble enough that the heroes miss it now and then (a hit misses when a 0..99 roll plus accuracy is below evasion).
+		UniqueEnemy.GetComponent<CharacterStats>().BASE_Evasion = 30;
 	}
 
 	// ---- items: for each difficulty and class a shop list of 25 (five per shop tab), all in the catalogue ----

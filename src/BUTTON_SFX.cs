@@ -5,7 +5,7 @@ public class BUTTON_SFX : MonoBehaviour
 {
 	public void Clicked()
 	{
-		if (GameSettings._Options_SFXEnabled)
+		if (PlayerPrefs.GetInt("CHARACTER_Options_SFX", 0) == 0)
 			GetComponent<AudioSource>().Play();
 	}
 }

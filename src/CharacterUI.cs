@@ -46,6 +46,14 @@ public class CharacterUI : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Buys the current character's next bag; the first two come free, so the first bought is bag 1.
+	/// </summary>
+	public void BuyBag()
+	{
+		InAppPurchases.buyItem("com.valmeria.hcbag" + (GameSettings._BagsOwned - 1) + "_char" + GameSettings._CurrentCharacterSlot);
+	}
+
+	/// <summary>
 	/// One more bag (ten more slots) for the current character; GameSettings reads the key back.
 	/// </summary>
 	public void UnlockABag()

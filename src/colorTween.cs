@@ -21,12 +21,13 @@ public class colorTween : MonoBehaviour {
 	}
 	
 	public void StopPulse(){
-		DOTween.Kill(StoredImage.color);
+		DOTween.Kill(StoredImage);
 	}
 	
 	public void StartPulse(){
 		StoredImage = transform.GetComponent<Image>();
-		DOTween.Kill(StoredImage.color);
+		DOTween.Kill(StoredImage);
+		StoredImage.DOColor(colorChangeTo, time).SetLoops(-1, LoopType.Yoyo);
 	}
 	
 	/// <summary>

@@ -237,7 +237,7 @@ namespace DG.Tweening
 			});
 		}
 
-		public static Tweener DOColor(this Text target, Color endValue, float duration)
+		public static Tweener DOColor(this Graphic target, Color endValue, float duration)
 		{
 			return DOTween.Add(target, duration, () =>
 			{

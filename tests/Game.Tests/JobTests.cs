@@ -748,8 +748,9 @@ public class JobTests
 		Assert.Equal("You Have Bought " + gems + " Gems!", Msg);
 		IAPUI._instance.buyGems(0);
 		Assert.Equal(gems, Bag.GetGems());
-		GoogleIAB.MarkPaidForTest(InAppPurchases.ExtraBagSlot2_Char3);
-		InAppPurchases.buyItem(InAppPurchases.ExtraBagSlot2_Char3);
+		// Two bags come free, so the first one bought is bag 1 of this character (slot key 3).
+		GoogleIAB.MarkPaidForTest(InAppPurchases.ExtraBagSlot1_Char3);
+		CharacterUI._instance.BuyBag();
 		Assert.Equal(3, GameSettings._BagsOwned);
 		Assert.Equal("New Bag Unlocked! 30 Inventory Slots", Msg);
 		GoogleIAB.MarkPaidForTest(InAppPurchases.EXPBooster_Char3);
@@ -921,6 +922,9 @@ public class JobTests
 		Assert.Equal(1, pulse.transform.localScale.x, 3);
 		Assert.Equal(0, Find<ScreenTransition>().GetComponent<CanvasGroup>().alpha, 2);
 		Assert.InRange(Obj("ShopSign").GetComponent<RectTransform>().anchoredPosition.y, 0.01f, 10);
+		// The sign's glow pulses between its colour and colorChangeTo.
+		var glow = Find<colorTween>().GetComponent<Image>();
+		Assert.InRange(glow.color.b, 0.31f, 0.99f);
 		PlayerBuffIconSystem._instance.AddIcon(ExampleGame.Icon, 1f);
 		var icon = PlayerBuffIconSystem._instance.ObjectToParentTo.transform.Cast<Transform>().Last();
 		Run(0.5f);
@@ -958,6 +962,14 @@ public class JobTests
 		Run(2);
 		Find<LevelChooser>().ChooseLevel(3);
 		Assert.InRange(PlayerPrefs.GetFloat("CHARACTER_MusicTime"), 1.9f, 2.2f);
+		// In the main menu a click follows the option saved there, not the one the game scene loaded.
+		Application.LoadLevel(1);
+		EngineHost.Step(5);
+		var o = Find<OptionsUI>();
+		o.OpenCloseOptions(true);
+		o.ControlToggles[1].isOn = true;
+		o.ControlButtonFunction(1);
+		Assert.True(o.button_sfx.GetComponent<AudioSource>().isPlaying);
 		Clean();
 	}
 
