@@ -62,8 +62,8 @@ public static class Commands
 					Need(p, 3, "event <object> <method> [arg]");
 					GameObject g = Find(p[1]);
 					if (g.GetComponents<Component>().Any(c => IsRefused(c.GetType(), p[2]))) return Refusal;
-					string covered = g.GetComponents<MainMenuTalvorix>().Select(m => Covered(m, p[2], p.Length > 3 ? p[3] : null)).FirstOrDefault(x => x != null);
-					if (covered != null) return covered;
+					var menu = g.GetComponent<MainMenuTalvorix>();
+					if (menu != null && Covered(menu, p[2], p.Length > 3 ? p[3] : null) is string covered) return covered;
 					if (p.Length > 3) g.SendMessage(p[2], int.TryParse(p[3], out int n) ? n : (object)p[3]); else g.SendMessage(p[2]);
 					return Run(Settle);
 				case "show": Need(p, 2, "show <object>"); return Show(Find(p[1]), 0);
