@@ -127,9 +127,9 @@ public class BuffManager : MonoBehaviour
 			yield return new WaitForSeconds(howlong/howManyTicks);
 			yield return new WaitForSeconds(howlong/howManyTicks);
 			GetComponent<CharacterStats>().RestoreHP((int)(howMuchRestored / 10));
-			NotificationManager.instance.AddNotification(NotificationManager.NotificationType.DamagePlayer, ((int)(howMuchRestored / 10)).ToString() + "HP" , PlayerManager._Player.transform, Color.green, 0.5f);
+			NotificationManager.instance.AddNotification(NotificationManager.NotificationType.DamagePlayer, ((int)(howMuchRestored / 10)).ToString() + "HP" , transform, Color.green, 0.5f);
 			yield return new WaitForSeconds(howlong/howManyTicks);
-			NotificationManager.instance.AddNotification(NotificationManager.NotificationType.DamagePlayer, ((int)(howMuchRestored / 10)).ToString() + "MP" , PlayerManager._Player.transform, Color.blue, 0.5f);
+			NotificationManager.instance.AddNotification(NotificationManager.NotificationType.DamagePlayer, ((int)(howMuchRestored / 10)).ToString() + "MP" , transform, Color.blue, 0.5f);
 			GetComponent<CharacterStats>().RestoreMP((int)(howMuchRestored / 10));
 		}
 		if(!GetComponent<CharacterStats>().isEnemy)
@@ -137,6 +137,7 @@ public class BuffManager : MonoBehaviour
 			GetComponent<CharacterMotor>().CharacterWalkingSpeed = GetComponent<CharacterMotor>().DefaultCharacterWalkingSpeed;
 		}
 		RemoveParticle(particle);
+		Destroy(particle, 2f);
 	}
 
 	public IEnumerator FrozenArmorEffect(float howLong, int howMuch, GameObject ParticleEffect)
@@ -146,6 +147,7 @@ public class BuffManager : MonoBehaviour
 		StartCoroutine(IncreaseStatTimer(7,howMuch,howLong, null));
 		yield return new WaitForSeconds(howLong);
 		RemoveParticle(particle);
+		Destroy(particle, 2f);
 	}
 	
 	public void AddDebuffEffect(WhatIsDebuffedEnum whatIsDebuffedEnum, int StatID, int HowMuch, float HowLong, float HowLongReal, GameObject ParticleEffect, int DamageDeltToEnemy, GameObject Attacker, BuffPosition buffpos, Sprite BuffIcon = null, GameObject ParticleEffect2 = null)		
@@ -216,6 +218,7 @@ public class BuffManager : MonoBehaviour
 			}
 		}
 		RemoveParticle(particle);
+		Destroy(particle, 2f);
 	}
 	
 	/// <summary>
@@ -234,7 +237,8 @@ public class BuffManager : MonoBehaviour
 	
 	public IEnumerator StealthModeEffect(float howLong, GameObject ParticleEffect)
 	{
-		StealthParticle = CreateParticle(ParticleEffect);
+		GameObject particle = CreateParticle(ParticleEffect);
+		StealthParticle = particle;
 		// Only one overlap is tracked: with two timers running, stealth ends when the second of
 		// them finishes.
 		if(StealthMode)
@@ -252,7 +256,8 @@ public class BuffManager : MonoBehaviour
 		{
 			isAlreadyStealth = false;
 		}
-		RemoveParticle(StealthParticle);
+		RemoveParticle(particle);
+		Destroy(particle, 2f);
 	}
 	
 	IEnumerator StunEffect(float howLong, GameObject ParticleEffect, int DamageDeltToEnemy)
@@ -270,6 +275,7 @@ public class BuffManager : MonoBehaviour
 			GetComponent<CharacterSystem>().Stunned = true;
 			yield return new WaitForSeconds(howLong);		
 			RemoveParticle(particle);
+			Destroy(particle, 2f);
 			if(!isStunnedAgain)
 			{
 				GetComponent<CharacterSystem>().Stunned = false;
@@ -298,6 +304,7 @@ public class BuffManager : MonoBehaviour
 			}
 		}
 		RemoveParticle(particle);
+		Destroy(particle, 2f);
 	}
 	
 	void StealLife(int howMuch, int DamageDelt, GameObject Attacker)

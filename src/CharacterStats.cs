@@ -215,9 +215,8 @@ public class CharacterStats : MonoBehaviour {
 	/// <param name="HP_Used">HP_ used.</param>
 	public bool ReduceHP(int HP_Used)
 	{
-		// Reaching exactly 0 returns true without calling Dead. Only an overkill calls Dead, which
-		// then needs a CharacterStatus on the same object.
-		if(HP - HP_Used >= 0){
+		// Reaching 0 calls Dead, which needs a CharacterStatus on the same object.
+		if(HP - HP_Used > 0){
 			HP -=HP_Used;
 			CharacterHUD.instance.UpdateHealthUI();
 			return true;
@@ -605,32 +604,32 @@ public class CharacterStats : MonoBehaviour {
 			case 0:
 				// Example: BASE_MaxHP 20, Level 2, STR 4, VIT 3 gives 20 + 10 + 4/2 + 3*10 = 62.
 				// Integer division drops odd STR halves.
-				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP);
-				// Buff attribute index 3 is added to VIT here, although MaxHP adds no VIT buff.
+				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP);
+				// Buff attribute index 3 is added to VIT, here and in MaxHP.
 				Defence = (int)((BASE_Defence + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT)*2 + Additional_Defence+ BUFF_Additional_Stat[7]) * BASE_PERCENTAGE_Defence);
 				break;
 			case 1:
 				// The difficulty multiplier is applied after the int cast, so the percentage
 				// rounding happens before doubling.
-				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 2;
+				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 2;
 				Defence = (int)((BASE_Defence + (VIT + StatsPutIntoVIT +BUFF_Additional_Attribute[3] + AdditionalVIT)*2 + Additional_Defence + BUFF_Additional_Stat[7]) * BASE_PERCENTAGE_Defence * 1.3f);
 				break;
 			case 2:
-				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 3;
+				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 3;
 				Defence = (int)((BASE_Defence + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT)*2 + Additional_Defence + BUFF_Additional_Stat[7]) * BASE_PERCENTAGE_Defence * 1.6f);
 				break;
 			case 3:
-				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 5;
+				MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP) * 5;
 				Defence = (int)((BASE_Defence + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT)*2 + Additional_Defence + BUFF_Additional_Stat[7]) * BASE_PERCENTAGE_Defence * 2.0f);
 				break;
 			}
 		}else{
-			MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP);
+			MaxHP = (int)((BASE_MaxHP + Level * 5  + ((STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) /2 + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT) * 10) + Additional_MaxHP + BUFF_Additional_Stat[0]) * BASE_PERCENTAGE_MaxHP);
 			Defence = (int)((BASE_Defence + (VIT + StatsPutIntoVIT + BUFF_Additional_Attribute[3] + AdditionalVIT)*2 + Additional_Defence + BUFF_Additional_Stat[7]) * BASE_PERCENTAGE_Defence);
 		}
 		// Buff attribute order here is 0 STR, 1 DEX, 2 INT, 3 VIT, 4 WIS. Buff stat index 1 is
 		// MaxMP.
-		MaxMP = (int)((BASE_MaxMP + Level * 5  + ((INT + StatsPutIntoINT + AdditionalINT + BUFF_Additional_Attribute[2]) /2 + (WIS + StatsPutIntoWIS + AdditionalWIS) * 10) + Additional_MaxMP + BUFF_Additional_Stat[1]) * BASE_PERCENTAGE_MaxMP);
+		MaxMP = (int)((BASE_MaxMP + Level * 5  + ((INT + StatsPutIntoINT + AdditionalINT + BUFF_Additional_Attribute[2]) /2 + (WIS + StatsPutIntoWIS + BUFF_Additional_Attribute[4] + AdditionalWIS) * 10) + Additional_MaxMP + BUFF_Additional_Stat[1]) * BASE_PERCENTAGE_MaxMP);
 
 		MeleeDMG = (int)((BASE_MeleeDMG + (STR + StatsPutIntoSTR + BUFF_Additional_Attribute[0] + AdditionalSTR) *2 + Additional_MeleeDMG + BUFF_Additional_Stat[2]) * BASE_PERCENTAGE_MeleeDMG);
 		RangeDMG = (int)((BASE_RangeDMG + (DEX + StatsPutIntoDEX + BUFF_Additional_Attribute[1] + AdditionalDEX) *2 + Additional_RangeDMG + BUFF_Additional_Stat[3]) * BASE_PERCENTAGE_RangeDMG);
@@ -783,12 +782,14 @@ public class CharacterStats : MonoBehaviour {
 		//Restore MP
 		RestoreAllMP();
 		// The prefix is applied after HP and MP are refilled. IncreasePrefixBaseStats raises MaxHP
-		// again, so current HP stays at the pre-prefix maximum.
+		// and MaxMP again, so both are refilled once more.
 		if(isEnemy && enemyPrefix.ToString() != "None")
 		{
 			// The name gets the prefix once per Start, for example "Strong Nameless".
 			EnemyName = enemyPrefix.ToString() + " " + EnemyName;
 			IncreasePrefixBaseStats();
+			RestoreAllHP();
+			RestoreAllMP();
 		}
 	}
 

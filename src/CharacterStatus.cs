@@ -282,9 +282,9 @@ public class CharacterStatus : DamageManager
 	public void RestoreDeath(){
 		if(GameSettings._Options_MusicEnabled){
 			MusicManager._instance.ToggleMusic(true);			
-			GetComponents<AudioSource>()[2].Stop();
-			GetComponents<AudioSource>()[2].loop = false;
 		}
+		GetComponents<AudioSource>()[2].Stop();
+		GetComponents<AudioSource>()[2].loop = false;
 		characterStats.RestoreAllHP ();
 		characterStats.RestoreAllMP ();
 		

@@ -188,9 +188,8 @@ public class EndOfLevelUI : MonoBehaviour
 		}	
 		
 		
-		// Unlike DetectWhichAchivementToUnlock, this block does not check
-		// AchivementSystem.instance for null.
-		if(rankSTR == "S")
+		// Like DetectWhichAchivementToUnlock, this block checks AchivementSystem.instance for null.
+		if(rankSTR == "S" && AchivementSystem.instance != null)
 		{
 			switch(GameSettings._Difficulty)
 			{

@@ -3,8 +3,7 @@ using UnityEngine;
 public class EnemyCounter : MonoBehaviour {
 	
     /// <summary>
-    /// This is set in Start, so spawners whose Start runs first see no instance and add nothing to
-    /// the count.
+    /// This is set in Awake, so every spawner's Start sees it.
     /// </summary>
     private static EnemyCounter instance;
     public static EnemyCounter _instance
@@ -22,7 +21,7 @@ public class EnemyCounter : MonoBehaviour {
     private int TotalEnemiesInLevel = 0;
     private int TotalEnemiesKilled = 0; 
 
-    void Start()
+    void Awake()
     { 
         _instance = this;
     }

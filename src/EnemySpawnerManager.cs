@@ -159,6 +159,7 @@ public class EnemySpawnerManager : MonoBehaviour {
                 
                 p.GetComponent<EnemyDie>().SetUpTheEnemy((EnemySpawnerManager)GetComponent<EnemySpawnerManager>());
                 p.GetComponent<AICharacterController>().DistanceFromSpawn = DistanceOfSpawn; 
+                SpawnedEnemies.Add(p);
                 PrefixEnemySpawned = true;
                 return true;
             }

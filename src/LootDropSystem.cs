@@ -88,7 +88,8 @@ public class LootDropSystem : MonoBehaviour
             default: break;
         }
 
-        DropPosition = transform.position;
+        if (isCustomPositionSet == false)
+            DropPosition = transform.position;
         // The rotation is captured once here and reused for every drop.
         DropRotation = transform.eulerAngles;
 

@@ -23,7 +23,7 @@ public class ScreenTransition : MonoBehaviour
         DOTween.Kill(canvasGroup);
 
         canvasGroup.blocksRaycasts = isTransitioned ? false : true;
-        canvasGroup.DOFade(isTransitioned ? 0 : 1, howLongShown).OnComplete(() => { canvasGroup.blocksRaycasts = false; });
+        canvasGroup.DOFade(isTransitioned ? 0 : 1, howLongShown).OnComplete(() => { canvasGroup.blocksRaycasts = isTransitioned; });
         isTransitioned = isTransitioned ? false : true;
         return howLongShown;
     }

@@ -27,8 +27,10 @@ public class ScrollRectSnap : MonoBehaviour
         //Initialization
         scroll = GetComponent<ScrollRect>();
 		
-		// DefaultScreen counts from 1 and CurrentScreen from 0, so the default of 1 gives 0.
-		CurrentScreen = (DefaultScreen - 1);
+		// DefaultScreen counts from 1 and SelectedScreen from 0; CurrentScreen counts down from 0
+		// as later pages move the content left, so the default of 1 gives 0 for both.
+		SelectedScreen = (DefaultScreen - 1);
+		CurrentScreen = -SelectedScreen;
 
         //Calculate how many screens do we have
 		screens = transform.childCount;
@@ -43,7 +45,7 @@ public class ScrollRectSnap : MonoBehaviour
 			transform.GetChild(s).transform.position = new Vector3(( SnapValue + OffsetValue) * (s + 1), transform.GetChild(s).transform.position.y, transform.GetChild(s).transform.position.z);
         }
 		
-		transform.GetChild(CurrentScreen).GetComponent<Animator>().SetBool("ScaleUp", true);
+		transform.GetChild(SelectedScreen).GetComponent<Animator>().SetBool("ScaleUp", true);
 
     }
 

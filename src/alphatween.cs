@@ -27,12 +27,13 @@ public class alphatween : MonoBehaviour {
 	}
 	
 	public void StartPulse(){
-		DOTween.Kill(transform);
+		DOTween.Kill(alphaToFade);
 		alphaToFade.alpha = 1;
 		alphaToFade.DOFade(scale, time).SetLoops(-1, LoopType.Yoyo);
 	}
 	
 	void OnEnable(){
+		alphaToFade = transform.GetComponent<CanvasGroup>();
 		alphaToFade.DOFade(scale, time).SetLoops(-1, LoopType.Yoyo);
 	}
 	

@@ -16,7 +16,7 @@ public class colorTween : MonoBehaviour {
 		if (activeOnStart){ 
 			StoredImage = transform.GetComponent<Image>();
 
-			transform.GetComponent<Image>().color = StoredImage.color;
+			StartColor = StoredImage.color;
 		}
 	}
 	

@@ -396,6 +396,10 @@ public class JobTests
 		Run(2);
 		Assert.False(e);
 		Assert.Equal(sp.NormalEnemy.Count, LiveEnemies().Count);
+		// A blow that takes exactly the HP left kills too.
+		var last = LiveEnemies()[0];
+		Stats(last).ReduceHP(Stats(last).GetHP());
+		Assert.True(last.GetComponent<CharacterSystem>().IsDead);
 		Clean();
 	}
 
@@ -407,6 +411,8 @@ public class JobTests
 	{
 		var h = Enter(5, 1, 0, () => Gold(gold));
 		var e = Enemy(new Vector3(0, 0, 3));
+		// Music off, sounds on: the game-over loop plays, and a revival stops it.
+		GameSettings._Options_MusicEnabled = false;
 		e.GetComponent<CharacterAttack>().DoDamageNormal(h, 100000);
 		Assert.True(h.GetComponent<CharacterSystem>().IsDead);
 		Assert.True(GameSettings._GameOver);
@@ -422,6 +428,7 @@ public class JobTests
 		Assert.Equal(!revives, GameSettings._GameOver);
 		Assert.Equal(revives ? gold - 100 : gold, Bag.GetGold());
 		Assert.Equal(revives ? Stats(h).MaxHP : 0, Stats(h).GetHP());
+		Assert.Equal(!revives, h.GetComponents<AudioSource>()[2].isPlaying);
 		Clean();
 	}
 
@@ -488,6 +495,14 @@ public class JobTests
 		e.GetComponent<BuffManager>().AddDebuffEffect(BuffManager.WhatIsDebuffedEnum.StealLife, 0, 50, 1f, 1f, null, 40, h, BuffManager.BuffPosition.Center);
 		Assert.Equal(21, s.GetHP());
 		Assert.True(Shows("20HP"));
+		// Two overlapping stealths: each timer stops its own particle.
+		b.AddBuffEffect(BuffManager.WhatIsBuffedEnum.Stealth, 0, 0, 1f, ExampleGame.Aura, BuffManager.BuffPosition.Center, ExampleGame.Icon);
+		Run(0.5f);
+		b.AddBuffEffect(BuffManager.WhatIsBuffedEnum.Stealth, 0, 0, 1f, ExampleGame.Aura, BuffManager.BuffPosition.Center, ExampleGame.Icon);
+		Run(0.6f);
+		var auras = b.ParticlePositions[1].transform.Cast<Transform>().Select(t => t.GetComponent<ParticleSystem>()).ToList();
+		Assert.Equal(new[] { false, true }, auras.Skip(auras.Count - 2).Select(p => p.enableEmission));
+		Assert.True(b.StealthMode);
 		Clean();
 	}
 
@@ -904,15 +919,27 @@ public class JobTests
 		// Help pages snap to the next page after a swipe of more than a fifth of the screen.
 		var snap = Find<ScrollRectSnap>();
 		var page2 = snap.transform.GetChild(1).GetComponent<Animator>();
-		EngineHost.SetMousePosition(new Vector3(700, 300, 0));
-		EngineHost.PressMouseButton(0);
-		EngineHost.Step();
-		EngineHost.SetMousePosition(new Vector3(300, 300, 0));
-		EngineHost.Step();
-		Run(2);
+		Swipe(700, 300);
 		Assert.True(page2.GetBool("ScaleUp"));
 		Assert.InRange(snap.GetComponent<RectTransform>().position.x, -481f, -478f);
+		// Pages that open on the second one start there, and a swipe right goes back to the first.
+		snap.DefaultScreen = 2;
+		var second = ((GameObject)Object.Instantiate(snap.gameObject)).GetComponent<ScrollRectSnap>();
+		second.transform.position = Vector3.zero;
+		Run(2);
+		Assert.True(second.transform.GetChild(1).GetComponent<Animator>().GetBool("ScaleUp"));
+		Assert.InRange(second.GetComponent<RectTransform>().position.x, -481f, -478f);
+		Swipe(300, 700);
+		Assert.True(second.transform.GetChild(0).GetComponent<Animator>().GetBool("ScaleUp"));
+		Assert.False(second.transform.GetChild(1).GetComponent<Animator>().GetBool("ScaleUp"));
+		Assert.InRange(second.GetComponent<RectTransform>().position.x, -1f, 1f);
 		Enter(2);
+		// The sign hint's fade runs from its first enable, and a restart replaces the running loop.
+		Assert.False(Logged("target threw"));
+		var hint = Find<alphatween>();
+		hint.StartPulse();
+		hint.StartPulse();
+		Assert.Equal(1, DG.Tweening.DOTween.Kill(hint.GetComponent<CanvasGroup>()));
 		var pulse = TownUI._instance.pagebuttons[0].GetChild(0).GetComponent<pulsetween>();
 		pulse.StartPulse();
 		Run(0.25f);

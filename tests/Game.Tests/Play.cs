@@ -78,6 +78,17 @@ static class Play
 		Assert.True(done());
 	}
 
+	/// <summary>The pointer goes down at one x and up at the other on the next frame; then two seconds run.</summary>
+	public static void Swipe(float from, float to)
+	{
+		EngineHost.SetMousePosition(new Vector3(from, 300, 0));
+		EngineHost.PressMouseButton(0);
+		EngineHost.Step();
+		EngineHost.SetMousePosition(new Vector3(to, 300, 0));
+		EngineHost.Step();
+		Run(2);
+	}
+
 	public static void Walk(float h, float v, float seconds)
 	{
 		EngineHost.SetAxis("Horizontal", h);

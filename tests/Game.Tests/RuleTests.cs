@@ -147,8 +147,12 @@ public class RuleTests
 		var c = EnemyCounter._instance;
 		c.AddToTotalEnemies(total - c.GetTotalEnemiesInLevel());
 		for (int i = c.GetTotalEnemiesKilled(); i < killed; i++) c.AddEnemyKilled();
+		// An S rank still plays the whole win screen when there is no achievement system.
+		if (rank == "S") Object.Destroy(Find<AchivementSystem>().gameObject);
+		EngineHost.Step();
 		EndOfLevelUI._EndOfLevel.WonTheLevel();
 		Run(4.5f);
+		Assert.Equal(1, EndOfLevelUI._EndOfLevel.WinScreen.localScale.x, 2);
 		Assert.Equal(rank, EndOfLevelUI._EndOfLevel.rankTXT.text);
 		Assert.Equal(killed + "/" + total, EndOfLevelUI._EndOfLevel.statNumbers[2].text);
 		Assert.Equal(saved, PlayerPrefs.GetInt("STAGE_Slot3_RankLevel3_2"));
@@ -259,6 +263,16 @@ public class RuleTests
 		EngineHost.Step(2);
 		var live = LiveEnemies();
 		Assert.Equal(new[] { ExampleGame.Enemy.name + "(Clone)", ExampleGame.PrefixEnemy.name + "(Clone)" }.OrderBy(n => n), live.Select(g => g.name).OrderBy(n => n));
+		// The prefix enemy starts full at its raised maximum, and leaves with the others, freeing its place.
+		var prefix = Stats(live.Single(g => g.name == ExampleGame.PrefixEnemy.name + "(Clone)"));
+		Assert.Equal(prefix.MaxHP, prefix.GetHP());
+		Assert.Equal(prefix.MaxMP, prefix.GetMP());
+		Hero.transform.position = new Vector3(0, 0, -30);
+		EngineHost.Step(2);
+		Assert.Empty(LiveEnemies());
+		Hero.transform.position = new Vector3(0, 0, 12);
+		EngineHost.Step(2);
+		Assert.Equal(2, LiveEnemies().Count(g => g.name == ExampleGame.Enemy.name + "(Clone)"));
 		int respawns = sp.AmountOfRespawns[0];
 		for (int kill = 1; kill <= respawns + 1; kill++)
 		{
@@ -269,6 +283,12 @@ public class RuleTests
 		}
 		Assert.Equal(0, sp.AmountOfRespawns[0]);
 		Assert.Equal(total, EnemyCounter._instance.GetTotalEnemiesInLevel());
+		// In a new scene a spawner whose Start runs before the counter's is still counted.
+		EnemyCounter._instance = null;
+		Object.Instantiate(sp.transform.parent.gameObject);
+		var counter = new GameObject("Counter").AddComponent<EnemyCounter>();
+		EngineHost.Step();
+		Assert.Equal(sp.NormalEnemy.Count + sp.AmountOfRespawns[0], counter.GetTotalEnemiesInLevel());
 		Clean();
 	}
 
@@ -280,6 +300,12 @@ public class RuleTests
 		int melee = h.MeleeDMG;
 		Hero.GetComponent<BuffManager>().AddBuffEffect(BuffManager.WhatIsBuffedEnum.StatsPoints, 2, 5, 2f, null, BuffManager.BuffPosition.Center, ExampleGame.Icon);
 		Assert.Equal(melee + 5, h.MeleeDMG);
+		// A VIT buff (attribute 3) raises MaxHP and a WIS buff (attribute 4) MaxMP, ten a point.
+		int maxHp = h.MaxHP, maxMp = h.MaxMP;
+		Hero.GetComponent<BuffManager>().AddBuffEffect(BuffManager.WhatIsBuffedEnum.AttributePoints, 3, 1, 2f, null, BuffManager.BuffPosition.Center, ExampleGame.Icon);
+		Hero.GetComponent<BuffManager>().AddBuffEffect(BuffManager.WhatIsBuffedEnum.AttributePoints, 4, 1, 2f, null, BuffManager.BuffPosition.Center, ExampleGame.Icon);
+		Assert.Equal(maxHp + 10, h.MaxHP);
+		Assert.Equal(maxMp + 10, h.MaxMP);
 		var e = Stats(Enemy(new Vector3(0, 0, 3)));
 		int enemyMelee = e.MeleeDMG;
 		e.GetComponent<BuffManager>().AddDebuffEffect(BuffManager.WhatIsDebuffedEnum.StatPoints, 2, 2, 1f, 1f, null, 10, Hero, BuffManager.BuffPosition.Center);
@@ -289,6 +315,7 @@ public class RuleTests
 		Assert.Equal(melee + 5, h.MeleeDMG);
 		Run(0.6f);
 		Assert.Equal(melee, h.MeleeDMG);
+		Assert.Equal(maxHp, h.MaxHP);
 		Clean();
 	}
 
