@@ -62,8 +62,8 @@ public class CharacterStatus : DamageManager
 	}
 
 	public void ApplayEXP(int expgot){		
-		// Experience is ignored at level 50 and above, and for non-heroes.
-		if(character.IsHero && characterStats.Level < 50){
+		// Experience is ignored at the level cap (50) and above, and for non-heroes.
+		if(character.IsHero && characterStats.Level < GameSettings._LevelCap){
 			int SLOT = GameSettings._CurrentCharacterSlot;
 			CharacterHUD.instance.UpdateEXPUI_ADDEXP(expgot);
 

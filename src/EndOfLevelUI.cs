@@ -78,24 +78,24 @@ public class EndOfLevelUI : MonoBehaviour
 	{
 		// Returns -1 for any string outside F..S. Otherwise it gives 0 for "F" up to 6 for "S",
 		// and that number is what gets saved as the stage rank.
-		int g = -1;
+		int rank = -1;
 		
 		if(rankSTR == "F")
-		{g = 0;}
+		{rank = 0;}
 		if(rankSTR == "E")
-		{g = 1;}
+		{rank = 1;}
 		if(rankSTR == "D")
-		{g = 2;}
+		{rank = 2;}
 		if(rankSTR == "C")
-		{g = 3;}
+		{rank = 3;}
 		if(rankSTR == "B")
-		{g = 4;}
+		{rank = 4;}
 		if(rankSTR == "A")
-		{g = 5;}
+		{rank = 5;}
 		if(rankSTR == "S")
-		{g = 6;}
+		{rank = 6;}
 		
-		return g;
+		return rank;
 	}
 	
 	void DetectWhichAchivementToUnlock()

@@ -15,7 +15,7 @@ public class InventoryUIManager : MonoBehaviour
     /// Indexed by the equipment type cast to int, so entry 0 (clear) and the four rarities must
     /// stay in the same order as that enumeration.
     /// </summary>
-    Color[] col2 = new Color[]{ new Color(1f, 1f, 1f, 0f), //clear
+    Color[] rarityColors = new Color[]{ new Color(1f, 1f, 1f, 0f), //clear
         new Color(0.1176f, 0.9921f, 0.5529f, 1f), //Green - Rare
         new Color(0.1176f, 0.4549f, 0.9921f, 1f), //Blue - Magical
         new Color(0.7568f, 0.1176f, 0.9921f, 1f), //Purple - Epic
@@ -88,14 +88,14 @@ public class InventoryUIManager : MonoBehaviour
 
                 tempc = InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<Image>().color;
 
-                EquipmentStats.TypeOfEquipment x = tempEquipStats.currentTypeOfEquipment;
+                EquipmentStats.TypeOfEquipment rarity = tempEquipStats.currentTypeOfEquipment;
 
-                InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<Image>().color = col2[(int)tempEquipStats.currentTypeOfEquipment];
-                InventoryHolder.transform.GetChild(i).GetChild(0).GetComponent<Image>().color = col2[(int)tempEquipStats.currentTypeOfEquipment];
+                InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<Image>().color = rarityColors[(int)tempEquipStats.currentTypeOfEquipment];
+                InventoryHolder.transform.GetChild(i).GetChild(0).GetComponent<Image>().color = rarityColors[(int)tempEquipStats.currentTypeOfEquipment];
 
                 // Pulse must be stopped explicitly when not Legendary, since slots are reused
                 // between pages and items.
-                if (x == EquipmentStats.TypeOfEquipment.Legendary)
+                if (rarity == EquipmentStats.TypeOfEquipment.Legendary)
                 {
                     InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<pulsetween>().StartPulse();
                 }

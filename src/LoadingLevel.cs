@@ -20,10 +20,10 @@ public class LoadingLevel : MonoBehaviour
 		}	
 		
 		doAnim();
-		StartCoroutine(Start2());
+		StartCoroutine(LoadCurrentLevel());
 	}
 	
-	IEnumerator Start2()
+	IEnumerator LoadCurrentLevel()
 	{			
 		yield return new WaitForSeconds(0.5f);
 

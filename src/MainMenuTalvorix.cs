@@ -156,14 +156,14 @@ public class MainMenuTalvorix : MonoBehaviour {
                 {
                         // A missing key returns -1, so a slot that was never created or was
                         // deleted shows no model.
-                        int ab = PlayerPrefs.GetInt( "CHARACTER" + ( i == 0 ? 3 : i ) + "_Class" , -1 );
-                        if( ab != -1 )
+                        int savedClass = PlayerPrefs.GetInt( "CHARACTER" + ( i == 0 ? 3 : i ) + "_Class" , -1 );
+                        if( savedClass != -1 )
                         {
                                 characterIndex = i;
                                 // A saved class of 3 is read back as class 0, the reverse of the
                                 // mapping in choseClass. Any other stored value is used as the
                                 // class index unchanged.
-                                currentClassSelectedInCreation = ab == 3 ? 0 : ab;
+                                currentClassSelectedInCreation = savedClass == 3 ? 0 : savedClass;
                                 UpdateCharacterModelSlot();
                         }
                 }
