@@ -154,10 +154,9 @@ public class EnemySpawnerManager : MonoBehaviour {
         if (PrefixEnemySpawned == false)
             if(Random.Range(1, 101) <= ChanceOfSpawnPrefix[CurrentGameDifficulty] && PrefixEnemySpawned == false && PrefixEnemyEnabled[CurrentGameDifficulty] == true)
             {
-                GameObject p = null;
-                p = (GameObject)Instantiate(PrefixEnemy[CurrentGameDifficulty], GetPositionWithInSpawningArea(), transform.rotation);
+                GameObject p = (GameObject)Instantiate(PrefixEnemy[CurrentGameDifficulty], GetPositionWithInSpawningArea(), transform.rotation);
                 
-                p.GetComponent<EnemyDie>().SetUpTheEnemy((EnemySpawnerManager)GetComponent<EnemySpawnerManager>());
+                p.GetComponent<EnemyDie>().SetUpTheEnemy(GetComponent<EnemySpawnerManager>());
                 p.GetComponent<AICharacterController>().DistanceFromSpawn = DistanceOfSpawn; 
                 SpawnedEnemies.Add(p);
                 PrefixEnemySpawned = true;
@@ -188,10 +187,9 @@ public class EnemySpawnerManager : MonoBehaviour {
                     if (GetComponent<AudioSource>() != null) 
                         GetComponent<AudioSource>().Play();
                 
-                GameObject p = null;
-                p = (GameObject)Instantiate(UniqueEnemy[CurrentGameDifficulty], GetPositionWithInSpawningArea(), transform.rotation);
+                GameObject p = (GameObject)Instantiate(UniqueEnemy[CurrentGameDifficulty], GetPositionWithInSpawningArea(), transform.rotation);
                 
-                p.GetComponent<EnemyDie>().SetUpTheEnemy((EnemySpawnerManager)GetComponent<EnemySpawnerManager>());
+                p.GetComponent<EnemyDie>().SetUpTheEnemy(GetComponent<EnemySpawnerManager>());
                 p.GetComponent<AICharacterController>().DistanceFromSpawn = DistanceOfSpawn;
 
                 NotificationManager.instance.AddNotification(NotificationManager.NotificationType.UniqueEnemySpawned, p.GetComponent<CharacterStats>().EnemyName + " Spawned!", PlayerManager._Player.transform, new Color(0.7f, 0f, 0.7f), 3.5f);
@@ -257,10 +255,9 @@ public class EnemySpawnerManager : MonoBehaviour {
                 EnemyCounter._instance.AddToTotalEnemies(1);
             }
 
-            GameObject p = null;
-            p = (GameObject)Instantiate(normalEnemy, GetPositionWithInSpawningArea(), transform.rotation);
+            GameObject p = (GameObject)Instantiate(normalEnemy, GetPositionWithInSpawningArea(), transform.rotation);
             
-            p.GetComponent<EnemyDie>().SetUpTheEnemy((EnemySpawnerManager)GetComponent<EnemySpawnerManager>());
+            p.GetComponent<EnemyDie>().SetUpTheEnemy(GetComponent<EnemySpawnerManager>());
             p.GetComponent<AICharacterController>().DistanceFromSpawn = DistanceOfSpawn;
 
             SpawnedEnemies.Add(p);

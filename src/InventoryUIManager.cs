@@ -86,8 +86,6 @@ public class InventoryUIManager : MonoBehaviour
 
                 //Change the coloring of border based on the raidty Item
 
-                tempc = InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<Image>().color;
-
                 EquipmentStats.TypeOfEquipment rarity = tempEquipStats.currentTypeOfEquipment;
 
                 InventoryHolder.transform.GetChild(i).GetChild(1).GetComponent<Image>().color = rarityColors[(int)tempEquipStats.currentTypeOfEquipment];
