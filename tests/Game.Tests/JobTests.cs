@@ -20,7 +20,7 @@ public class JobTests
 	static void Gold(int gold) { PlayerPrefsElite.SetInt("CHARACTER3_TotalGold", gold); }
 
 	[Fact]
-	public void J01_StartGame_LogsTheInterstitialAndLoadsTheMainMenu()
+	public void StartGame_LogsTheInterstitialAndLoadsTheMainMenu()
 	{
 		Fresh();
 		Application.LoadLevel(0);
@@ -40,7 +40,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J02_MainMenu_SlotsShowSavedNamesAndLevels()
+	public void MainMenu_SlotsShowSavedNamesAndLevels()
 	{
 		var m = Menu(0, () => { PlayerPrefsElite.SetString("CHARACTER1_CharacterName", "Aria"); PlayerPrefsElite.SetInt("CHARACTER1_Level", 7); });
 		Assert.Equal(new[] { "enter name", "Aria", "enter name" }, m.nameField.Select(f => f.text));
@@ -58,7 +58,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_NewCharacter_ChosenClassWakesUpInTheHouse()
+	public void NewCharacter_ChosenClassWakesUpInTheHouse()
 	{
 		var m = Menu();
 		m.PlayPressed();
@@ -82,7 +82,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J04_ContinueCharacter_LoadsTownWithItsLevelGoldAndPotions()
+	public void ContinueCharacter_LoadsTownWithItsLevelGoldAndPotions()
 	{
 		var m = Menu(3, () => { PlayerPrefsElite.SetInt("CHARACTER3_Level", 4); Gold(1234); });
 		m.PlayPressed();
@@ -105,7 +105,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J05_Rename_NameIsKeptAndShownAfterARestart()
+	public void Rename_NameIsKeptAndShownAfterARestart()
 	{
 		var m = Menu(1);
 		m.PlayPressed();
@@ -121,7 +121,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J06_Delete_NoKeepsTheCharacterYesEmptiesTheSlot()
+	public void Delete_NoKeepsTheCharacterYesEmptiesTheSlot()
 	{
 		var m = Menu(1, () => PlayerPrefsElite.SetInt("CHARACTER3_Level", 5));
 		m.PlayPressed();
@@ -148,7 +148,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J07_ExtraSlot_UnpaidStaysCoveredPaidIsUnlocked()
+	public void ExtraSlot_UnpaidStaysCoveredPaidIsUnlocked()
 	{
 		var m = Menu();
 		Assert.True(m.PurchaseSlots[0].activeSelf);
@@ -167,7 +167,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J08_RateAndLinks_OpenTheirPagesOrSayThereIsNoNetwork()
+	public void RateAndLinks_OpenTheirPagesOrSayThereIsNoNetwork()
 	{
 		var m = Menu();
 		m.RateMe();
@@ -184,7 +184,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J09_ClearAllSaves_EverySlotIsEmpty()
+	public void ClearAllSaves_EverySlotIsEmpty()
 	{
 		var m = Menu(2, () => { PlayerPrefsElite.SetString("CHARACTER3_CharacterName", "Cai"); PlayerPrefsElite.SetInt("CHARACTER3_Level", 3); });
 		Assert.Equal("Cai", m.nameField[0].text);
@@ -201,7 +201,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_EnterGameScene_SavedHeroAreaNameWeatherAndMusic()
+	public void EnterGameScene_SavedHeroAreaNameWeatherAndMusic()
 	{
 		var h = Enter(5, 3, 1, () => { PlayerPrefsElite.SetInt("CHARACTER3_EXPBoost", 1); PlayerPrefsElite.SetInt("CHARACTER3_TotalKilledOnHard", 9); });
 		Assert.Equal(1.1f, GameSettings._BonusEXP);
@@ -220,7 +220,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_Move_WalksAtItsSpeedCameraFollowsNotWhileStunned()
+	public void Move_WalksAtItsSpeedCameraFollowsNotWhileStunned()
 	{
 		var h = Enter(2);
 		float speed = h.GetComponent<CharacterMotor>().DefaultCharacterWalkingSpeed;
@@ -242,7 +242,7 @@ public class JobTests
 	[Theory]
 	[InlineData(1, 1.5f)]
 	[InlineData(3, 5f)]
-	public void J12_Attack_ComboHitsTheEnemyInFront(int cls, float distance)
+	public void Attack_ComboHitsTheEnemyInFront(int cls, float distance)
 	{
 		var h = Enter(5, cls);
 		var e = Enemy(new Vector3(0, 0, distance));
@@ -265,7 +265,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_Skills_ManaCooldownAreaDamageBuffAndNeedMana()
+	public void Skills_ManaCooldownAreaDamageBuffAndNeedMana()
 	{
 		var h = Enter(5);
 		var e = Enemy(new Vector3(0, 0, 2));
@@ -305,7 +305,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_EnemySpawning_AppearsNearLeavesWhenAwayUniqueAnnouncedHouseSwitchedOff()
+	public void EnemySpawning_AppearsNearLeavesWhenAwayUniqueAnnouncedHouseSwitchedOff()
 	{
 		Enter(5);
 		var sp = Find<EnemySpawnerManager>();
@@ -339,7 +339,7 @@ public class JobTests
 	[Theory]
 	[InlineData(false, "EnemyCircle")]
 	[InlineData(true, "EnemyRect")]
-	public void J15_EnemyAI_ChasesAttacksChargesSummonsAndWalksHome(bool prefix, string area)
+	public void EnemyAI_ChasesAttacksChargesSummonsAndWalksHome(bool prefix, string area)
 	{
 		var h = Enter(5);
 		var e = (GameObject)Object.Instantiate(prefix ? ExampleGame.PrefixEnemy : ExampleGame.Enemy, new Vector3(0, 0, 6), Quaternion.identity);
@@ -376,7 +376,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_EnemyDeath_DropsLootGivesExpCountsAndRespawns()
+	public void EnemyDeath_DropsLootGivesExpCountsAndRespawns()
 	{
 		Enter(5);
 		var sp = Find<EnemySpawnerManager>();
@@ -407,7 +407,7 @@ public class JobTests
 	[Theory]
 	[InlineData(500, true)]
 	[InlineData(50, false)]
-	public void J17_HeroDeath_LoseScreenAndPaidRespawn(int gold, bool revives)
+	public void HeroDeath_LoseScreenAndPaidRespawn(int gold, bool revives)
 	{
 		var h = Enter(5, 1, 0, () => Gold(gold));
 		var e = Enemy(new Vector3(0, 0, 3));
@@ -433,7 +433,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_ExpAndLevelUp_KillsFillTheBarAndRaiseTheLevel()
+	public void ExpAndLevelUp_KillsFillTheBarAndRaiseTheLevel()
 	{
 		Enter(5);
 		var s = Stats(Hero);
@@ -451,7 +451,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_Pickups_OrbsGoldPotionItemAndDroppedCoinsAreCollected()
+	public void Pickups_OrbsGoldPotionItemAndDroppedCoinsAreCollected()
 	{
 		var h = Enter(5);
 		var s = Stats(h);
@@ -474,7 +474,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J20_BuffsAndDebuffs_StealthMakesASureCritAndStealLifeHeals()
+	public void BuffsAndDebuffs_StealthMakesASureCritAndStealLifeHeals()
 	{
 		var h = Enter(5, 2);
 		var e = Enemy(new Vector3(0, 0, 3));
@@ -507,7 +507,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J21_WinAStage_RewardsKillsRankThenNextLevel()
+	public void WinAStage_RewardsKillsRankThenNextLevel()
 	{
 		var h = Enter(7);
 		Walk(0, -1, 2.3f);
@@ -530,7 +530,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J22_Pause_TimeStopsWindowStillMovesSettingsPageAndResume()
+	public void Pause_TimeStopsWindowStillMovesSettingsPageAndResume()
 	{
 		var h = Enter(5);
 		var p = Find<PauseUI>();
@@ -560,7 +560,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J23_OptionsAndHelp_TabsMessagesHelpPagesSlidersAndStageHelp()
+	public void OptionsAndHelp_TabsMessagesHelpPagesSlidersAndStageHelp()
 	{
 		Menu();
 		var o = Find<OptionsUI>();
@@ -600,7 +600,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J24_EquipmentShop_ClassItemsPricesBuyNotEnoughAndGemShop()
+	public void EquipmentShop_ClassItemsPricesBuyNotEnoughAndGemShop()
 	{
 		Enter(2, 1, 0, () => Gold(1000));
 		Func<string, List<GameObject>> shop = path => ((GameObject)Resources.Load(path)).GetComponent<InventoryList>().ListOfAllEquipableItems;
@@ -644,7 +644,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J25_Sell_BagPricesOneItemEverythingAndNothingToSell()
+	public void Sell_BagPricesOneItemEverythingAndNothingToSell()
 	{
 		Enter(2);
 		var items = new[] { ExampleGame.Items[1], ExampleGame.Items[5], ExampleGame.Items[7] };
@@ -676,7 +676,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J26_PotionShop_CountsLimitBoughtFullAndNotEnoughGold()
+	public void PotionShop_CountsLimitBoughtFullAndNotEnoughGold()
 	{
 		Enter(2, 1, 0, () => Gold(1000));
 		var t = TownUI._instance;
@@ -710,7 +710,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J27_GemShopAndConverter_UnpaidPacksAndAtMost150GemsConverted()
+	public void GemShopAndConverter_UnpaidPacksAndAtMost150GemsConverted()
 	{
 		Enter(2, 1, 0, () => PlayerPrefsElite.SetInt("CHARACTER3_TotalGems", 400));
 		var iap = IAPUI._instance;
@@ -751,7 +751,7 @@ public class JobTests
 	// Each paid product is granted once: gems (after a scene change, so a second listener has come and gone), a bag, the
 	// EXP booster (+10 % EXP from the next scene on, +20 gems) and ad removal (+20 gems).
 	[Fact]
-	public void J28_PurchaseGrants_PaidByTheTestGivenOnceEach()
+	public void PurchaseGrants_PaidByTheTestGivenOnceEach()
 	{
 		Enter(2);
 		Application.LoadLevel(2);
@@ -793,7 +793,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J29_CharacterScreen_GoldGemsBagMarksStatusPointsAndArmour()
+	public void CharacterScreen_GoldGemsBagMarksStatusPointsAndArmour()
 	{
 		Enter(2, 1, 0, () => Gold(1234));
 		var cu = CharacterUI._instance;
@@ -832,7 +832,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J30_NotificationsAndMessages_DamageNumbersBarBannerAndPopup()
+	public void NotificationsAndMessages_DamageNumbersBarBannerAndPopup()
 	{
 		var h = Enter(5);
 		var e = Enemy(new Vector3(0, 0, 3));
@@ -868,7 +868,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J31_SignsWorldCanvasAndTeleporter_HintButtonsAndTheHouse()
+	public void SignsWorldCanvasAndTeleporter_HintButtonsAndTheHouse()
 	{
 		var h = Enter(2);
 		var sign = Find<SignUI>();
@@ -897,7 +897,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J32_Minimap_MarkersAboveObjectsAndTheViewportPlaced()
+	public void Minimap_MarkersAboveObjectsAndTheViewportPlaced()
 	{
 		var h = Enter(2);
 		EngineHost.Step();
@@ -913,7 +913,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J33_UiTweens_PulseFadeMoveSnapIconAndColour()
+	public void UiTweens_PulseFadeMoveSnapIconAndColour()
 	{
 		Menu();
 		// Help pages snap to the next page after a swipe of more than a fifth of the screen.
@@ -964,7 +964,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J34_MusicAndSounds_ResumesTogglesAndClicksOnlyWithSfx()
+	public void MusicAndSounds_ResumesTogglesAndClicksOnlyWithSfx()
 	{
 		Enter(2, 1, 0, () => PlayerPrefs.SetFloat("CHARACTER_MusicTime", 12.5f));
 		var music = Find<MusicManager>().GetComponent<AudioSource>();
@@ -1001,7 +1001,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J35_SavesAndHelpers_SignedSaveDatesStagesCountsDirections()
+	public void SavesAndHelpers_SignedSaveDatesStagesCountsDirections()
 	{
 		Enter(6);
 		Assert.True(PlayerPrefsElite.VerifyInt("CHARACTER3_Level"));
