@@ -5,6 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// A spinning circular damage area that grows in, records the enemies inside it, and damages them
 /// when it is destroyed.
+/// The enemy's area (ProjectorColliderSetup2) is the same with the other side as targets.
 /// </summary>
 public class ProjectorColliderSetup2_Player : MonoBehaviour
 {
@@ -21,7 +22,12 @@ public class ProjectorColliderSetup2_Player : MonoBehaviour
     float OrthoS;
     Projector projector;
 
-    ArrayList ListOfEnemiesHit = new ArrayList();
+    ArrayList ListOfTargetsHit = new ArrayList();
+
+    protected virtual string TargetTag { get { return "Enemy"; } }
+
+    protected virtual CharacterAttack DamageDealer() { return CreatorOfAreaDamage.GetComponent<CharacterAttack>(); }
+
     void Start()
     {
         CapsuleCollider boxCollider = GetComponent<CapsuleCollider>();
@@ -39,9 +45,9 @@ public class ProjectorColliderSetup2_Player : MonoBehaviour
 
     void Update()
     {
-        // Death or a stun of the caster cancels the area, and OnDestroy then skips damage if the
-        // caster is stunned.
-        if (CreatorOfAreaDamage.GetComponent<CharacterSystem>().IsDead || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
+        // Death, removal or a stun of the caster cancels the area, and OnDestroy then skips damage if
+        // the caster is stunned or gone.
+        if (CreatorOfAreaDamage == null || CreatorOfAreaDamage.GetComponent<CharacterSystem>().IsDead || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
         {
             Destroy(gameObject);
         }
@@ -59,56 +65,56 @@ public class ProjectorColliderSetup2_Player : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.tag == "Enemy")
+        if (col.tag == TargetTag)
         {
-            // Each enemy is recorded once, so duplicates are never damaged twice.
-            if (!ListOfEnemiesHit.Contains(col.gameObject))
+            // Each target is recorded once, so duplicates are never damaged twice.
+            if (!ListOfTargetsHit.Contains(col.gameObject))
             {
-                ListOfEnemiesHit.Add(col.gameObject);
+                ListOfTargetsHit.Add(col.gameObject);
             }
         }
     }
 
     void OnTriggerStay(Collider col)
     {
-        if (col.tag == "Enemy")
+        if (col.tag == TargetTag)
         {
-            if (!ListOfEnemiesHit.Contains(col.gameObject))
+            if (!ListOfTargetsHit.Contains(col.gameObject))
             {
-                ListOfEnemiesHit.Add(col.gameObject);
+                ListOfTargetsHit.Add(col.gameObject);
             }
         }
     }
 
     /// <summary>
-    /// An enemy that leaves before the end takes no damage.
+    /// A target that leaves before the end takes no damage.
     /// </summary>
     void OnTriggerExit(Collider col)
     {
-        if (col.tag == "Enemy")
+        if (col.tag == TargetTag)
         {
-            if (ListOfEnemiesHit.Contains(col.gameObject))
+            if (ListOfTargetsHit.Contains(col.gameObject))
             {
-                ListOfEnemiesHit.Remove(col.gameObject);
+                ListOfTargetsHit.Remove(col.gameObject);
             }
         }
     }
 
     /// <summary>
-    /// The damage lands only here, once, on every enemy still inside the area.
+    /// The damage lands only here, once, on every target still inside the area.
     /// </summary>
     void OnDestroy()
     {
-        if (CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
+        if (CreatorOfAreaDamage == null || DamageDealer() == null || CreatorOfAreaDamage.GetComponent<CharacterSystem>().Stunned)
             return;
 
         if (hasDebuff)
         {
-            CreatorOfAreaDamage.GetComponent<CharacterAttack>().DoDamageArea(ListOfEnemiesHit, Damage, debuffInformation);
+            DamageDealer().DoDamageArea(ListOfTargetsHit, Damage, debuffInformation);
         }
         else
         {
-            CreatorOfAreaDamage.GetComponent<CharacterAttack>().DoDamageArea(ListOfEnemiesHit, Damage);
+            DamageDealer().DoDamageArea(ListOfTargetsHit, Damage);
         }
     }
 }
